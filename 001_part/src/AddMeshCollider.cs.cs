@@ -1,0 +1,18 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class AddMeshCollider : MonoBehaviour
+{
+	public GameObject vine;
+	
+	public virtual IEnumerator OnTriggerEnter(Collider col)
+	{
+		if (col.gameObject.tag == "Player")
+		{
+			// The vine only becomes solid 3 seconds after the player touches the trigger.
+			yield return new WaitForSeconds(3f);
+			vine.AddComponent(typeof(MeshCollider));
+		}
+	}
+}

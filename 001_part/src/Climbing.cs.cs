@@ -1,0 +1,142 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Climbing : MonoBehaviour
+{
+	private bool canClimb;
+	public dynamic scriptSwitch;
+	public bool reset;
+	public bool inTrigger;
+	public int counter;
+	private GameObject GUI;
+	dynamic vineCamera;
+	
+	public virtual void Start()
+	{
+		vineCamera = GameObject.Find("VineCamera");
+		vineCamera.active = false;
+	}
+	
+	/// <summary>
+	/// Runs every physics step while the player overlaps a vine, so leaving one of two overlapping
+	/// vines does not end the climb.
+	/// </summary>
+	public virtual void OnTriggerStay(Collider col)
+	{
+		if (col.gameObject.tag == "climb")
+		{
+			reset = false;
+			inTrigger = true;
+		}
+	}
+	
+	public virtual void OnTriggerEnter(Collider col)
+	{
+		// The counter only rises while already climbing, so the first vine entered is not counted;
+		// exit then drops it to zero or below when the player leaves.
+		if (col.gameObject.tag == "climb" && canClimb)
+		{
+			counter = counter + 1;
+		}
+		if (col.gameObject.tag == "climb" && !reset && !canClimb)
+		{
+			// The normal walking scripts are turned off and a gravity-free Rigidbody is added so
+			// the climb moves below are the only thing moving the player.
+			scriptSwitch = gameObject.GetComponent("InputController");
+			scriptSwitch.enabled = false;
+			scriptSwitch = gameObject.GetComponent("PlatformCharacterMotor");
+			scriptSwitch.enabled = false;
+			gameObject.AddComponent(typeof(Rigidbody));
+			rigidbody.useGravity = false;
+			canClimb = true;
+			TextHandler.text = "WASD to move\nspace to disembark the ride (needs work)";
+			ActivateCamera();
+		}
+	}
+	
+	public virtual void OnTriggerExit(Collider col)
+	{
+		if (col.gameObject.tag == "climb")
+		{
+			counter = counter - 1;
+		}
+		// Only ends the climb once no vine trigger is still counted, so overlapping vines keep the
+		// player on.
+		if (col.gameObject.tag == "climb" && counter <= 0)
+		{
+			inTrigger = false;
+			reset = true;
+			Reset();
+		}
+	}
+	
+	public virtual void Update()
+	{
+		print(counter);
+		vineCamera.transform.LookAt(transform.position);
+		if (Input.GetAxis("Vertical") != 0 && Input.GetKey("w") && canClimb)
+		{
+			// 2.5 units per second; at 60 frames a second that is about 0.042 units a frame.
+			float newY = transform.position.y + 2.5f * Time.deltaTime;
+			Vector3 newPosition = transform.position;
+			newPosition.y = newY;
+			transform.position = newPosition;
+		}
+		if (Input.GetAxis("Vertical") != 0 && Input.GetKey("s") && canClimb)
+		{
+			float newY = transform.position.y - 2.5f * Time.deltaTime;
+			Vector3 newPosition = transform.position;
+			newPosition.y = newY;
+			transform.position = newPosition;
+		}
+		if (Input.GetAxis("Horizontal") != 0 && Input.GetKey("a") && canClimb)
+		{
+			// The A key raises x and D lowers it, so sideways movement is along world x, not the
+			// camera's view.
+			float newX = transform.position.x + 2.5f * Time.deltaTime;
+			Vector3 newPosition = transform.position;
+			newPosition.x = newX;
+			transform.position = newPosition;
+		}
+		if (Input.GetAxis("Horizontal") != 0 && Input.GetKey("d") && canClimb)
+		{
+			float newX = transform.position.x - 2.5f * Time.deltaTime;
+			Vector3 newPosition = transform.position;
+			newPosition.x = newX;
+			transform.position = newPosition;
+		}
+		// Jumping off pushes the player 3 units along world z after Reset has handed control back.
+		if (Input.GetAxis("Jump") != 0 && Input.GetKey("space") && canClimb)
+		{
+			reset = true;
+			inTrigger = false;
+			Reset();
+			float newZ = transform.position.z + 3;
+			Vector3 newPosition = transform.position;
+			newPosition.z = newZ;
+			transform.position = newPosition;
+		}
+	}
+	
+	public virtual void Reset()
+	{
+		// Reset does nothing unless the player is out of every vine, so it is harmless to call
+		// from both exit and jump.
+		if (!inTrigger && reset && counter <= 0)
+		{
+			Destroy(rigidbody);
+			canClimb = false;
+			scriptSwitch = gameObject.GetComponent("InputController");
+			scriptSwitch.enabled = true;
+			scriptSwitch = gameObject.GetComponent("PlatformCharacterMotor");
+			scriptSwitch.enabled = true;
+			reset = false;
+			vineCamera.active = false;
+		}
+	}
+	
+	public virtual void ActivateCamera()
+	{
+		vineCamera.active = true;
+	}
+}

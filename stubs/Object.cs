@@ -31,6 +31,8 @@ namespace UnityEngine {
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			return Host.Instantiate(original, position, rotation);
 		}
+		/// <summary>The live components of a type on active objects in the scene.</summary>
+		public static T[] FindObjectsOfType<T>() where T : Component { return Host.Live<T>().ToArray(); }
 		public static void DontDestroyOnLoad(Object target) {
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go) go.transform.root.gameObject.keepOnLoad = true;

@@ -102,9 +102,9 @@ class Player {
 	/// <summary>The arm object under Right Arm, by its place in the list.</summary>
 	public GameObject Arm(PartManagment.ArmParts arm) { return rightArm.GetChild((int)arm).gameObject; }
 
-	/// <summary>Collects and picks an arm through the Switch menu, as a player would.</summary>
+	/// <summary>Collects the arms up to this one in the order the levels give them (the menu's place is the arm's number), and picks it through the Switch menu.</summary>
 	public void Equip(string arm) {
-		parts.AddWeapon(arm);
+		for (int i = 1; i <= System.Array.IndexOf(Arms, arm); i++) parts.AddWeapon(Arms[i]);
 		Input.SetButton("Switch", true);
 		Host.Frame();
 		GUI.Click(arm);
@@ -113,9 +113,19 @@ class Player {
 		Host.Run(1.5f);
 	}
 
-	/// <summary>Turns the camera, and so the aim, toward a point.</summary>
+	/// <summary>Turns the camera so that the aim, along its forward, points from Aim Position at a point.</summary>
 	public void AimAt(Vector3 point) {
 		camera.GetComponent<Mouse>().UnlockFromChar();
-		camera.transform.LookAt(point);
+		camera.transform.rotation = Quaternion.LookRotation(point - aim.transform.position);
+		Host.Frame();
+	}
+
+	/// <summary>The player, set up and standing, with the cursor locked.</summary>
+	public static Player Ready(bool platform = true, Vector3? at = null) {
+		Level.Reset();
+		Player player = new Player(platform, at);
+		Screen.lockCursor = true;
+		Host.Run(1.5f);
+		return player;
 	}
 }

@@ -3,14 +3,6 @@ using Xunit;
 
 /// <summary>J9 and J10: walking, jumping, the camera, and collecting and switching arms.</summary>
 public class PlayerTests {
-	static Player Ready(bool platform = true) {
-		Level.Reset();
-		Player player = new Player(platform);
-		Screen.lockCursor = true;
-		Host.Run(1.5f);
-		return player;
-	}
-
 	static void Walks(Player player) {
 		Input.SetAxis("Vertical", 1);
 		Host.Run(1);
@@ -25,7 +17,7 @@ public class PlayerTests {
 
 	[Fact]
 	public void WalksJumpsLandsAndTurnsWithTheCamera() {
-		Player player = Ready();
+		Player player = Player.Ready();
 		Walks(player);
 
 		Input.SetButton("Jump", true);
@@ -53,14 +45,14 @@ public class PlayerTests {
 
 	[Fact]
 	public void WalksOnThePhysicsMotor() {
-		Player player = Ready(false);
+		Player player = Player.Ready(false);
 		Assert.NotNull(player.go.GetComponent<PhysicsCharacterMotor>());
 		Walks(player);
 	}
 
 	[Fact]
 	public void CollectsAndSwitchesArms() {
-		Player player = Ready();
+		Player player = Player.Ready();
 		for (int i = 0; i < Player.Arms.Length; i++) Assert.Equal(i == 0, player.Arm((PartManagment.ArmParts)i).active);
 
 		player.parts.AddWeapon("1 - Magnet");
@@ -93,7 +85,7 @@ public class PlayerTests {
 
 	[Fact]
 	public void PartAnimationPlaysIdleRunAndJumpPose() {
-		Player player = Ready();
+		Player player = Player.Ready();
 		Animation legs = player.legs.GetChild(0).animation;
 		Assert.Equal("Idle", legs.Playing);
 		Input.SetAxis("Vertical", 1);
@@ -106,7 +98,7 @@ public class PlayerTests {
 
 	[Fact]
 	public void LegSoundsPickTheStepByTheGroundsTag() {
-		Player player = Ready();
+		Player player = Player.Ready();
 		AudioSource steps = player.legs.GetChild(0).audio;
 		Input.SetAxis("Vertical", 1);
 		foreach (var (tag, clip) in new[] { ("Stone", player.stone), ("Ground", player.dirt), ("Untagged", player.metal) }) {
@@ -120,7 +112,7 @@ public class PlayerTests {
 
 	[Fact]
 	public void JumpParticlesFireJetsWithJumpSoundAndPlayLandSound() {
-		Player player = Ready();
+		Player player = Player.Ready();
 		Transform jets = player.legs.GetChild(0).FindChild("Jets");
 		Input.SetButton("Jump", true);
 		Host.Frame();
@@ -147,7 +139,7 @@ public class PlayerTests {
 
 	[Fact]
 	public void ResetVelocityLeavesThePhysicsMotorAlone() {
-		Player player = Ready(false);
+		Player player = Player.Ready(false);
 		Input.SetAxis("Vertical", 1);
 		Host.Run(0.5f);
 		Vector3 velocity = player.go.rigidbody.velocity;

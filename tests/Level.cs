@@ -24,6 +24,14 @@ static class Level {
 		return go;
 	}
 
+	/// <summary>An object tagged Player on a CharacterController, for the triggers that wait for the player.</summary>
+	public static GameObject Walker(Vector3 at) {
+		GameObject player = Make("Player", at);
+		player.tag = "Player";
+		player.With<CharacterController>();
+		return player;
+	}
+
 	public static T With<T>(this GameObject go) where T : Component { return go.AddComponent<T>(); }
 
 	public static Animation Clips(this GameObject go, float length, params string[] names) {

@@ -38,7 +38,7 @@ public class HeatMachineTests {
 	[Fact]
 	public void RecieverIgnoresHeatAndCoolWhileItsTriggerIsOff() {
 		Level.Reset();
-		Button button = Level.Button("Valve", Vector3.zero);
+		Button button = Rig.Button("Valve", Vector3.zero);
 		HotColdReciever reciever = Reciever(false);
 		reciever.trigger = button;
 		Host.Frame();
@@ -118,7 +118,7 @@ public class HeatMachineTests {
 	[Fact]
 	public void SteamSpraysWhileItsTriggerIsOff() {
 		Level.Reset();
-		Button button = Level.Button("Valve", Vector3.zero);
+		Button button = Rig.Button("Valve", Vector3.zero);
 		GameObject steam = Level.Make("Steam", Vector3.zero);
 		steam.With<ParticleEmitter>().emit = false;
 		steam.With<AudioSource>();

@@ -26,7 +26,7 @@ public class OldLevelTests {
 		other.With<PlayerCollisions>();
 		GameObject loose = Level.Box("Loose", new Vector3(20, 5, 0), Vector3.one, other.transform);
 		loose.With<AddRigidBody>();
-		GameObject player = Level.Walker(new Vector3(0, 20, 0));
+		GameObject player = Rig.Walker(new Vector3(0, 20, 0));
 		Host.Frame();
 		player.transform.position = new Vector3(0, 6, 4.5f);
 		Host.Run(0.75f);
@@ -118,7 +118,7 @@ public class OldLevelTests {
 		Assert.Equal(spots[0].position, script.table.position);
 		Assert.Equal(Color.red, light.material.color);
 
-		GameObject player = Level.Walker(new Vector3(0, 0, 0));
+		GameObject player = Rig.Walker(new Vector3(0, 0, 0));
 		Host.Frame();
 		player.transform.position = new Vector3(0, 10, 0);
 		Host.Run(2.5f);
@@ -200,7 +200,7 @@ public class OldLevelTests {
 		gundrop.arm = Level.Make("Arm", Vector3.zero);
 		ShrinkRayInstantiate ray = Trigger("Ray", new Vector3(40, 0, 0), Vector3.one).With<ShrinkRayInstantiate>();
 		ray.gun = gundrop.gun;
-		GameObject player = Level.Walker(new Vector3(0, 20, 0));
+		GameObject player = Rig.Walker(new Vector3(0, 20, 0));
 		Host.Frame();
 		Assert.False(gundrop.gun.active);
 		player.transform.position = new Vector3(-20, 0, 0);

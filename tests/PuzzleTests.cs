@@ -6,7 +6,7 @@ public class PuzzleTests {
 	[Fact]
 	public void CrateOnButtonCapOpensDoorAndTakingItAwayClosesIt() {
 		Level.Reset();
-		Button button = Level.Button("Button", Vector3.zero);
+		Button button = Rig.Button("Button", Vector3.zero);
 		button.gameObject.With<BoxCollider>().size = new Vector3(1.5f, 0.2f, 1.5f);
 		GameObject cap = Level.Box("Cap", new Vector3(0, 0.4f, 0), new Vector3(1, 0.1f, 1), button.transform);
 		cap.layer = 2;
@@ -34,7 +34,7 @@ public class PuzzleTests {
 	[Fact]
 	public void LightsAndMaterialsShowOnAndOffWithTheParentsTriggerBorrowed() {
 		Level.Reset();
-		Button button = Level.Button("Button", Vector3.zero);
+		Button button = Rig.Button("Button", Vector3.zero);
 		GameObject lamp = Level.Make("Lamp", Vector3.zero);
 		lamp.With<Renderer>();
 		lamp.With<LightFixture>().trigger = button;
@@ -61,7 +61,7 @@ public class PuzzleTests {
 	[Fact]
 	public void PlatformFollowsItsCurveOnlyWhileOn() {
 		Level.Reset();
-		Button button = Level.Button("Button", Vector3.zero);
+		Button button = Rig.Button("Button", Vector3.zero);
 		Platform platform = Level.Make("Platform", Vector3.zero).With<Platform>();
 		platform.trigger = button;
 		platform.useYaxisMovement = true;
@@ -80,7 +80,7 @@ public class PuzzleTests {
 	[Fact]
 	public void GearsTurnFollowTheirDriverAndMove() {
 		Level.Reset();
-		Button button = Level.Button("Button", Vector3.zero);
+		Button button = Rig.Button("Button", Vector3.zero);
 		GearSpinning driver = Level.Make("Driver", Vector3.zero).With<GearSpinning>();
 		GearMatching stopped = Level.Make("Stopped", Vector3.zero).With<GearMatching>();
 		stopped.trigger = button;

@@ -6,7 +6,7 @@ public class SwitchLogicTests {
 	[Fact]
 	public void ButtonDownOpensDoorAndUpClosesIt() {
 		Level.Reset();
-		Button button = Level.Button("Button", Vector3.zero);
+		Button button = Rig.Button("Button", Vector3.zero);
 		Door door = Level.Door(button, new Vector3(5, 0, 0));
 		Host.Run(0.5f);
 		Assert.Equal(0, door.transform.position.y, 3);
@@ -27,7 +27,7 @@ public class SwitchLogicTests {
 	[Fact]
 	public void InvertedButtonStartsOnAndPressTurnsOff() {
 		Level.Reset();
-		Button button = Level.Button("Button", Vector3.zero);
+		Button button = Rig.Button("Button", Vector3.zero);
 		button.inverted = true;
 		Door door = Level.Door(button, Vector3.zero);
 		Host.Frame();
@@ -39,7 +39,7 @@ public class SwitchLogicTests {
 	[Fact]
 	public void MultiTriggerIsOnOnlyWhileEveryTriggerIsOn() {
 		Level.Reset();
-		Button a = Level.Button("A", Vector3.zero), b = Level.Button("B", Vector3.zero);
+		Button a = Rig.Button("A", Vector3.zero), b = Rig.Button("B", Vector3.zero);
 		GameObject logic = new GameObject("Logic");
 		MultiTrigger multi = logic.With<MultiTrigger>();
 		multi.triggers.Add(a);
@@ -58,7 +58,7 @@ public class SwitchLogicTests {
 	[Fact]
 	public void OutputIgnoresTriggerItDoesNotListenTo() {
 		Level.Reset();
-		Button mine = Level.Button("Mine", Vector3.zero), other = Level.Button("Other", Vector3.zero);
+		Button mine = Rig.Button("Mine", Vector3.zero), other = Rig.Button("Other", Vector3.zero);
 		Door door = Level.Door(mine, Vector3.zero);
 		Host.Frame();
 		other.AddOutput(door);

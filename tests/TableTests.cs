@@ -26,9 +26,9 @@ public class TableTests {
 		table.shrink = Emitter("Shrink Emitter", 2);
 		table.growPickup = Level.Make("Grow Pickup", Vector3.zero);
 		table.shrinkPickup = Level.Make("Shrink Pickup", Vector3.zero);
-		Button pressed = Level.Button("Trigger", Vector3.zero), stop = Level.Button("Stop", Vector3.zero);
+		Button pressed = Rig.Button("Trigger", Vector3.zero), stop = Rig.Button("Stop", Vector3.zero);
 		table.trigger = pressed;
-		table.trigger2 = Level.Button("Trigger 2", Vector3.zero);
+		table.trigger2 = Rig.Button("Trigger 2", Vector3.zero);
 		table.stopTrigger = stop;
 		GrowShrinkReciever grown = Plant(-2, 0.5f), shrunk = Plant(2, 1);
 		ParticleEmitter particles = table.grow.GetComponentInChildren<ParticleEmitter>();

@@ -13,7 +13,7 @@ public class TouchPhysicsTests {
 		fall.body = new AudioClip("body");
 		GameObject[] pieces = new GameObject[4];
 		for (int i = 0; i < pieces.Length; i++) pieces[i] = Level.Box("Piece", new Vector3(i * 2 - 3, -1.25f, 0), new Vector3(0.2f, 0.05f, 0.5f), bridge.transform);
-		GameObject player = Level.Walker(new Vector3(0, 5, 0));
+		GameObject player = Rig.Walker(new Vector3(0, 5, 0));
 		Host.Frame();
 		player.transform.position = new Vector3(0, 1, 0);
 		Host.Run(0.75f);
@@ -40,7 +40,7 @@ public class TouchPhysicsTests {
 		block.With<Rigidbody>().useGravity = false;
 		GameObject touch = Level.Box("Touch", new Vector3(0, 3.5f, 0), new Vector3(1, 2, 1), block.transform);
 		touch.With<GravityOnTouch>();
-		GameObject player = Level.Walker(new Vector3(5, 3.5f, 0));
+		GameObject player = Rig.Walker(new Vector3(5, 3.5f, 0));
 		Host.Run(0.5f);
 		Assert.False(block.rigidbody.useGravity);
 		player.transform.position = new Vector3(0, 3, 0);

@@ -1,7 +1,7 @@
 using UnityEngine;
 
-/// <summary>Builds the objects a level would hold, in code, for the tests.</summary>
-static class Level {
+/// <summary>Builds the objects a level would hold, in code, as a scene would hold them.</summary>
+public static class Level {
 	/// <summary>An empty scene, with the game's own static settings back at their defaults.</summary>
 	public static void Reset() {
 		Host.Reset();
@@ -24,27 +24,12 @@ static class Level {
 		return go;
 	}
 
-	/// <summary>An object tagged Player on a CharacterController, for the triggers that wait for the player.</summary>
-	public static GameObject Walker(Vector3 at) {
-		GameObject player = Make("Player", at);
-		player.tag = "Player";
-		player.With<CharacterController>();
-		return player;
-	}
-
 	public static T With<T>(this GameObject go) where T : Component { return go.AddComponent<T>(); }
 
 	public static Animation Clips(this GameObject go, float length, params string[] names) {
 		Animation animation = go.GetComponent<Animation>() ?? go.AddComponent<Animation>();
 		foreach (string name in names) animation.AddClip(new AnimationClip(name, length), name);
 		return animation;
-	}
-
-	/// <summary>A Button with its "Take 001" clip, as the button prefab holds it.</summary>
-	public static Button Button(string name, Vector3 position) {
-		GameObject go = Make(name, position);
-		go.Clips(1, "Take 001");
-		return go.With<Button>();
 	}
 
 	public static Door Door(Trigger trigger, Vector3 position) {

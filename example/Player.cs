@@ -5,7 +5,7 @@ using UnityEngine;
 /// The player as a level holds it: the object tagged Player with its motor, status and parts, the
 /// part and arm prefabs, "Main Camera", "Aim Position", "GUI" and a floor.
 /// </summary>
-class Player {
+public class Player {
 	public static readonly string[] Arms = { "Broken", "Magnet", "Grow", "Shrink", "Cold", "Heat" };
 	public GameObject go, camera, aim, floor;
 	public InputController input;

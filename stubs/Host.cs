@@ -47,7 +47,7 @@ namespace UnityEngine {
 		}
 
 		/// <summary>Sends a pointer message (OnMouseEnter, OnMouseDown, OnMouseUp) to an object.</summary>
-		public static void Mouse(GameObject go, string message) { Send(go, message, null, false, false); }
+		public static void Mouse(GameObject go, string message) { Send(go, message, null, false); }
 
 		public static void Run(float seconds, float dt = 0.02f) {
 			int n = (int)Math.Round(seconds / dt);
@@ -125,16 +125,15 @@ namespace UnityEngine {
 		}
 
 		/// <summary>Calls a message on one component, as Unity does: a handler that returns IEnumerator runs as a coroutine.</summary>
-		internal static bool Call(Component c, string name, object arg = null) {
+		internal static void Call(Component c, string name, object arg = null) {
 			MethodInfo m = Find(c.GetType(), name);
-			if (m == null) return false;
+			if (m == null) return;
 			try {
 				object result = m.Invoke(c, m.GetParameters().Length == 1 ? new[] { arg } : null);
 				if (result is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e);
 			} catch (TargetInvocationException ex) {
 				Report(ex.InnerException);
 			}
-			return true;
 		}
 
 		static void Report(Exception ex) {
@@ -142,12 +141,12 @@ namespace UnityEngine {
 			Console.WriteLine(ex.GetType().Name + ": " + ex.Message + "\n" + ex.StackTrace);
 		}
 
-		internal static void Send(GameObject go, string name, object arg, bool hasArg, bool broadcast) {
+		internal static void Send(GameObject go, string name, object arg, bool broadcast) {
 			if (!go || !go.activeInHierarchy) return;
 			foreach (Component c in go.components.ToArray())
 				if (c is Behaviour b && b.enabled && !b.destroyed) Call(b, name, arg);
 			if (broadcast)
-				foreach (Transform child in go.transform.children.ToArray()) Send(child.gameObject, name, arg, hasArg, true);
+				foreach (Transform child in go.transform.children.ToArray()) Send(child.gameObject, name, arg, true);
 		}
 
 		internal static Component AddComponent(GameObject go, Type type) {
@@ -326,12 +325,12 @@ namespace UnityEngine {
 			foreach (GameObject go in objects.ToArray())
 				if (go.inScene && go.transform.parentTransform == null && !go.keepOnLoad) DestroyNow(go);
 			foreach (GameObject go in objects.ToArray())
-				if (go.inScene && go.transform.parentTransform == null) Send(go, "OnLevelWasLoaded", Application.loadedLevel, true, true);
+				if (go.inScene && go.transform.parentTransform == null) Send(go, "OnLevelWasLoaded", Application.loadedLevel, true);
 		}
 
 		internal static void Quit() {
 			foreach (GameObject go in objects.ToArray())
-				if (go.inScene && go.transform.parentTransform == null) Send(go, "OnApplicationQuit", null, false, true);
+				if (go.inScene && go.transform.parentTransform == null) Send(go, "OnApplicationQuit", null, true);
 		}
 	}
 

@@ -103,7 +103,6 @@ namespace UnityEngine {
 			set { sharedMaterial = value; ownMaterial = true; }
 		}
 	}
-	public class MeshRenderer : Renderer { }
 	public class LineRenderer : Renderer {
 		/// <summary>The points the game set, for the host to read.</summary>
 		public Vector3[] Points = new Vector3[2];

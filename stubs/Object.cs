@@ -48,7 +48,6 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
 			objectName = name;
 			trans = new Transform();
@@ -58,7 +57,6 @@ namespace UnityEngine {
 		}
 
 		public Transform transform { get { return trans; } }
-		public GameObject gameObject { get { return this; } }
 		public bool active { get { return activeSelf; } set { SetActive(value); } }
 		internal bool activeInHierarchy {
 			get { return activeSelf && (trans.parent == null || trans.parent.gameObject.activeInHierarchy); }
@@ -102,10 +100,10 @@ namespace UnityEngine {
 		}
 
 		public bool CompareTag(string tag) { return this.tag == tag; }
-		public void SendMessage(string methodName) { Host.Send(this, methodName, null, false, false); }
-		public void SendMessage(string methodName, object value) { Host.Send(this, methodName, value, true, false); }
-		public void BroadcastMessage(string methodName) { Host.Send(this, methodName, null, false, true); }
-		public void BroadcastMessage(string methodName, object parameter) { Host.Send(this, methodName, parameter, true, true); }
+		public void SendMessage(string methodName) { Host.Send(this, methodName, null, false); }
+		public void SendMessage(string methodName, object value) { Host.Send(this, methodName, value, false); }
+		public void BroadcastMessage(string methodName) { Host.Send(this, methodName, null, true); }
+		public void BroadcastMessage(string methodName, object parameter) { Host.Send(this, methodName, parameter, true); }
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
@@ -141,7 +139,6 @@ namespace UnityEngine {
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public Component GetComponent(string type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }

@@ -64,7 +64,7 @@ namespace UnityEngine {
 				transform.position += push;
 				Vector3 n = push.normalized;
 				collisionFlags |= n.y > 0.5f ? CollisionFlags.Below : n.y < -0.5f ? CollisionFlags.Above : CollisionFlags.Sides;
-				hits.Add(new ControllerColliderHit { collider = other, point = point, normal = n, moveDirection = motion.normalized, controller = this });
+				hits.Add(new ControllerColliderHit { collider = other, point = point, normal = n, moveDirection = motion.normalized });
 			}
 			foreach (ControllerColliderHit hit in hits) gameObject.SendMessage("OnControllerColliderHit", hit);
 			return collisionFlags;
@@ -72,12 +72,8 @@ namespace UnityEngine {
 	}
 
 	public class ControllerColliderHit {
-		public CharacterController controller;
 		public Collider collider;
 		public Vector3 point, normal, moveDirection;
-		public Transform transform { get { return collider.transform; } }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
@@ -154,14 +150,12 @@ namespace UnityEngine {
 
 	public struct ContactPoint {
 		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
+		public Collider otherCollider;
 	}
 	public class Collision {
 		public ContactPoint[] contacts;
 		public Collider collider;
 		public Transform transform { get { return collider.transform; } }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public static class Physics {
@@ -227,14 +221,14 @@ namespace UnityEngine {
 					Vector3 axis = push.normalized;
 					if (ma) Shift(ra, push * share, axis);
 					if (mb) Shift(rb, -push * share, axis);
-					a.gameObject.SendMessage("OnCollision" + stage, Contact(a, b, point, axis));
-					b.gameObject.SendMessage("OnCollision" + stage, Contact(b, a, point, -axis));
+					a.gameObject.SendMessage("OnCollision" + stage, Contact(b, point, axis));
+					b.gameObject.SendMessage("OnCollision" + stage, Contact(a, point, -axis));
 				}
 			foreach (var pair in touching)
 				if (!now.ContainsKey(pair.Key) && pair.Key.Item1 && pair.Key.Item2) {
 					string message = pair.Value ? "OnTriggerExit" : "OnCollisionExit";
-					pair.Key.Item1.gameObject.SendMessage(message, pair.Value ? pair.Key.Item2 : (object)Contact(pair.Key.Item1, pair.Key.Item2, Vector3.zero, Vector3.zero));
-					pair.Key.Item2.gameObject.SendMessage(message, pair.Value ? pair.Key.Item1 : (object)Contact(pair.Key.Item2, pair.Key.Item1, Vector3.zero, Vector3.zero));
+					pair.Key.Item1.gameObject.SendMessage(message, pair.Value ? pair.Key.Item2 : (object)Contact(pair.Key.Item2, Vector3.zero, Vector3.zero));
+					pair.Key.Item2.gameObject.SendMessage(message, pair.Value ? pair.Key.Item1 : (object)Contact(pair.Key.Item1, Vector3.zero, Vector3.zero));
 				}
 			touching = now;
 		}
@@ -244,16 +238,13 @@ namespace UnityEngine {
 			body.velocity -= Vector3.Project(body.velocity, axis);
 		}
 
-		static Collision Contact(Collider self, Collider other, Vector3 point, Vector3 normal) {
+		static Collision Contact(Collider other, Vector3 point, Vector3 normal) {
 			return new Collision {
 				collider = other,
-				contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } }
+				contacts = new[] { new ContactPoint { point = point, normal = normal, otherCollider = other } }
 			};
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction) {
-			return Raycast(origin, direction, out RaycastHit _, Mathf.Infinity, DefaultRaycastLayers);
-		}
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) {
 			return Raycast(origin, direction, out RaycastHit _, distance, DefaultRaycastLayers);
 		}

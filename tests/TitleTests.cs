@@ -24,6 +24,7 @@ public class TitleTests {
 			options = Menu(MenuMouseOver.Buttons.Options, 2);
 			credits = Menu(MenuMouseOver.Buttons.Credits, 1);
 			quit = Menu(MenuMouseOver.Buttons.Quit, 0);
+			player.parts.AddWeapon("1 - Magnet");
 			Host.Frame();
 		}
 
@@ -41,10 +42,14 @@ public class TitleTests {
 		Title scene = new Title();
 		GameObject bgm = GameObject.Find("BGM");
 		Assert.True(bgm.audio.isPlaying);
-		Assert.Equal(new[] { "Loaded Game" }, Lumos.events);
+		Assert.Equal(new[] { "Got Magnet Arm", "Loaded Game" }, Lumos.events);
 		Assert.Equal(new Rect(-80, -720, 1440, 720), scene.backdrop.pixelInset);
 		Assert.Equal(new Rect(-80, -720, 1440, 720), GameObject.Find("Title Background").guiTexture.pixelInset);
 		Assert.True(Screen.lockCursor);
+		Input.SetButton("Switch", true);
+		Host.Frame();
+		Input.SetButton("Switch", false);
+		Assert.True(GUI.Shows("Broken"));
 		Host.Run(1.5f);
 		Assert.False(Screen.lockCursor);
 		Assert.Equal(new Vector3(0, 2, -5), scene.player.camera.transform.position);
@@ -96,7 +101,7 @@ public class TitleTests {
 		scene = new Title();
 		Host.Mouse(scene.quit.gameObject, "OnMouseUp");
 		Assert.True(Application.HasQuit);
-		Assert.Equal(new[] { "Loaded Game", "Quit Game" }, Lumos.events);
+		Assert.Equal(new[] { "Got Magnet Arm", "Loaded Game", "Quit Game" }, Lumos.events);
 	}
 
 	[Fact]

@@ -6,11 +6,10 @@ namespace Boo.Lang.Runtime {
 		public static bool ToBool(object o) {
 			if (o == null) return false;
 			if (o is bool b) return b;
-			System.Reflection.MethodInfo op = o.GetType().GetMethod("op_Implicit", new[] { o.GetType() });
-			for (System.Type t = o.GetType(); op == null && t != null; t = t.BaseType)
+			for (System.Type t = o.GetType(); t != null; t = t.BaseType)
 				foreach (System.Reflection.MethodInfo m in t.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.DeclaredOnly))
-					if (m.Name == "op_Implicit" && m.ReturnType == typeof(bool)) op = m;
-			return op == null || op.ReturnType != typeof(bool) || (bool)op.Invoke(null, new[] { o });
+					if (m.Name == "op_Implicit" && m.ReturnType == typeof(bool)) return (bool)m.Invoke(null, new[] { o });
+			return true;
 		}
 	}
 }

@@ -61,9 +61,7 @@ namespace UnityEngine {
 				if (c.destroyed || c.awoken) awakeQueue.Remove(c);
 				else if (c.go.inScene && c.go.activeInHierarchy) { awakeQueue.Remove(c); Awake(c); }
 			}
-			Time.deltaTime = dt * Time.timeScale;
-			time += Time.deltaTime;
-			Time.time = (float)time;
+			time += dt * Time.timeScale;
 			while (fixedTime + Time.fixedDeltaTime <= time + 1e-7) {
 				fixedTime += Time.fixedDeltaTime;
 				fixedStep++;

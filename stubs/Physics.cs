@@ -219,10 +219,11 @@ namespace UnityEngine {
 					bool ma = ra && !ra.isKinematic, mb = rb && !rb.isKinematic;
 					float share = ma && mb ? 0.5f : 1;
 					Vector3 axis = push.normalized;
-					if (ma) Shift(ra, push * share, axis);
-					if (mb) Shift(rb, -push * share, axis);
-					a.gameObject.SendMessage("OnCollision" + stage, Contact(b, point, axis));
-					b.gameObject.SendMessage("OnCollision" + stage, Contact(a, point, -axis));
+					Vector3[] points = Points(a, b, axis, point);
+					if (ma) Shift(ra, push * share);
+					if (mb) Shift(rb, -push * share);
+					a.gameObject.SendMessage("OnCollision" + stage, Contact(b, axis, points));
+					b.gameObject.SendMessage("OnCollision" + stage, Contact(a, -axis, points));
 				}
 			foreach (var pair in touching)
 				if (!now.ContainsKey(pair.Key) && pair.Key.Item1 && pair.Key.Item2) {
@@ -233,16 +234,33 @@ namespace UnityEngine {
 			touching = now;
 		}
 
-		static void Shift(Rigidbody body, Vector3 push, Vector3 axis) {
+		/// <summary>Moves a body out along the push; only the part of its velocity into the other is cancelled.</summary>
+		static void Shift(Rigidbody body, Vector3 push) {
 			body.transform.position += push;
-			body.velocity -= Vector3.Project(body.velocity, axis);
+			Vector3 away = push.normalized;
+			float into = Vector3.Dot(body.velocity, away);
+			if (into < 0) body.velocity -= away * into;
 		}
 
-		static Collision Contact(Collider other, Vector3 point, Vector3 normal) {
-			return new Collision {
-				collider = other,
-				contacts = new[] { new ContactPoint { point = point, normal = normal, otherCollider = other } }
-			};
+		/// <summary>For two BoxColliders touching across a face, the four corners of their overlap's face across the push axis; one point otherwise.</summary>
+		static Vector3[] Points(Collider a, Collider b, Vector3 axis, Vector3 point) {
+			if (!(a is BoxCollider) || !(b is BoxCollider)) return new[] { point };
+			a.Bounds(out Vector3 amin, out Vector3 amax);
+			b.Bounds(out Vector3 bmin, out Vector3 bmax);
+			int across = axis.x != 0 ? 0 : axis.y != 0 ? 1 : 2;
+			Vector3[] corners = new Vector3[4];
+			for (int c = 0; c < 4; c++) {
+				Vector3 p = point;
+				for (int i = 0, bit = 0; i < 3; i++)
+					if (i != across) p[i] = (c >> bit++ & 1) == 0 ? Math.Max(amin[i], bmin[i]) : Math.Min(amax[i], bmax[i]);
+				corners[c] = p;
+			}
+			return corners;
+		}
+
+		static Collision Contact(Collider other, Vector3 normal, params Vector3[] points) {
+			ContactPoint[] contacts = Array.ConvertAll(points, p => new ContactPoint { point = p, normal = normal, otherCollider = other });
+			return new Collision { collider = other, contacts = contacts };
 		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) {

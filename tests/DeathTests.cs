@@ -29,8 +29,10 @@ public class DeathTests {
 			Assert.NotNull(piece.GetComponent<SphereCollider>());
 			Assert.NotNull(piece.rigidbody);
 		}
-
 		float died = Time.time;
+		Host.Run(0.1f);
+		Assert.Contains(pieces, piece => piece && piece.rigidbody.velocity.magnitude > 5);
+
 		while (player.go.transform.position.y > 500 && frames++ < 500) Host.Frame();
 		Assert.Equal(3, Time.time - died, 1);
 		Assert.Equal(new Vector3(2, 1.5f, 3), player.go.transform.position);

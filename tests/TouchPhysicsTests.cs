@@ -73,11 +73,15 @@ public class TouchPhysicsTests {
 		Host.Run(0.5f);
 		Assert.Equal(0.25f, button.transform.position.y, 0.02f);
 
-		Level.Box("Floor", new Vector3(0, -0.6f, 0), new Vector3(10, 1, 10));
-		button.transform.position = Vector3.zero;
-		GameObject crate = Level.Box("Crate", new Vector3(0, 0.6f, 0), Vector3.one);
+		GameObject crate = Level.Box("Crate", new Vector3(0, 0.86f, 0), Vector3.one);
 		crate.With<Rigidbody>();
-		Host.Run(1);
-		Assert.True(button.transform.position.y < 0.05f);
+		float lowest = 1, highest = 0;
+		for (int i = 0; i < 50; i++) {
+			Host.Frame();
+			lowest = Mathf.Min(lowest, button.transform.position.y);
+			highest = Mathf.Max(highest, button.transform.position.y);
+		}
+		Assert.True(lowest < 0.2f);
+		Assert.True(highest < 0.27f);
 	}
 }

@@ -4,7 +4,7 @@ using Xunit;
 /// <summary>J11, J12 and J13: the grow and shrink, heat and cold, and Grabbity arms.</summary>
 public class ArmTests {
 	static GrowShrinkReciever Plant(Vector3 at) {
-		GameObject plant = Level.Box("Plant", at, Vector3.one);
+		GameObject plant = Level.Box("Plant", at, new Vector3(1.2f, 1.2f, 1.2f));
 		plant.tag = "organic";
 		Level.Make("Leaf", at + new Vector3(0, 0.4f, 0), plant.transform).transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 		GrowShrinkReciever reciever = plant.With<GrowShrinkReciever>();
@@ -24,11 +24,11 @@ public class ArmTests {
 
 		Input.SetButton("Fire1", true);
 		Host.Run(0.5f);
-		Assert.Equal(1.25f, plant.transform.localScale.x, 0.001f);
+		Assert.Equal(1.45f, plant.transform.localScale.x, 0.001f);
 		Assert.True(laser.enabled);
 		Host.Run(1.6f);
 		Assert.Equal(new Vector3(2, 2, 2), plant.transform.localScale);
-		Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), leaf.lossyScale);
+		Assert.Equal(new Vector3(0.6f, 0.6f, 0.6f), leaf.lossyScale);
 		Assert.Equal(3, laser.Points[1].magnitude, 0.01f);
 		Input.SetButton("Fire1", false);
 		Host.Frame();
@@ -38,7 +38,7 @@ public class ArmTests {
 		Input.SetButton("Fire1", true);
 		Host.Run(3.2f);
 		Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), plant.transform.localScale);
-		Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), leaf.lossyScale);
+		Assert.Equal(new Vector3(0.6f, 0.6f, 0.6f), leaf.lossyScale);
 
 		player.Arm(PartManagment.ArmParts.Shrink).GetComponent<Shrink>().shrinkDistance = 3;
 		plant.transform.localScale = Vector3.one;

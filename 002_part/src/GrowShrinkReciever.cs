@@ -15,7 +15,6 @@ public class GrowShrinkReciever : MonoBehaviour {
 			// Children move under a dummy whose scale is the inverse of this object's, so growing
 			// leaves them unscaled.
 			child = (new GameObject("Dummy")).transform;
-			child.localScale = new Vector3(1/transform.localScale.x, 1/transform.localScale.y, 1/transform.localScale.z);
 			child.rotation = transform.rotation;
 			
 			if(transform.childCount > 0) {
@@ -29,6 +28,7 @@ public class GrowShrinkReciever : MonoBehaviour {
 			}
 			
 			child.parent = transform;
+			child.localScale = new Vector3(1/transform.localScale.x, 1/transform.localScale.y, 1/transform.localScale.z);
 		}
 	}
 	

@@ -58,6 +58,7 @@ public class OldLevelTests {
 		player.With<Climbing>();
 		Level.Box("Floor", new Vector3(0, -0.5f, 0), new Vector3(40, 1, 40));
 		Trigger("Vine", new Vector3(0, 5, 0), new Vector3(2, 10, 2)).tag = "climb";
+		Trigger("Next Vine", new Vector3(2, 5, 0), new Vector3(2, 10, 2)).tag = "climb";
 		Host.Run(0.3f);
 		Assert.False(vineCamera.active);
 		player.transform.position = new Vector3(0, 1, 0);
@@ -74,6 +75,13 @@ public class OldLevelTests {
 		Input.SetKey("w", false);
 		Assert.Equal(3.5f, player.transform.position.y, 0.1f);
 		Assert.True(Vector3.Angle(vineCamera.transform.forward, player.transform.position - vineCamera.transform.position) < 5);
+		// Across onto the overlapping vine and off the first: still climbing.
+		player.transform.position = new Vector3(1, 3.5f, 0);
+		Host.Frame();
+		player.transform.position = new Vector3(2.5f, 3.5f, 0);
+		Host.Frame();
+		Assert.False(input.enabled);
+		Assert.NotNull(player.rigidbody);
 
 		Input.SetAxis("Jump", 1);
 		Input.SetKey("space", true);

@@ -16,7 +16,7 @@ public class AddRigidBody : MonoBehaviour
 		if (isParent)
 		{
 			// A parent lets its children go free and destroys itself after one physics step.
-			yield return typeof(WaitForFixedUpdate);
+			yield return new WaitForFixedUpdate();
 			transform.DetachChildren();
 			Destroy(gameObject);
 			print("killed parent");

@@ -32,9 +32,8 @@ public class Climbing : MonoBehaviour
 	
 	public virtual void OnTriggerEnter(Collider col)
 	{
-		// The counter only rises while already climbing, so the first vine entered is not counted;
-		// exit then drops it to zero or below when the player leaves.
-		if (col.gameObject.tag == "climb" && canClimb)
+		// Every vine entered is counted, and exit takes it off again.
+		if (col.gameObject.tag == "climb")
 		{
 			counter = counter + 1;
 		}
@@ -120,9 +119,8 @@ public class Climbing : MonoBehaviour
 	
 	public virtual void Reset()
 	{
-		// Reset does nothing unless the player is out of every vine, so it is harmless to call
-		// from both exit and jump.
-		if (!inTrigger && reset && counter <= 0)
+		// Exit calls Reset only once the player is out of every vine; a jump lets go at once.
+		if (!inTrigger && reset)
 		{
 			Destroy(rigidbody);
 			canClimb = false;

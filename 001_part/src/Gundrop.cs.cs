@@ -21,7 +21,8 @@ public class Gundrop : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator OnTriggerEnter(Collider col)
 	{
-		if ((bool)col.gameObject.rigidbody || col.gameObject.tag == "Player")
+		// cameraOn stays set after the first run, so the drop runs only once.
+		if (((bool)col.gameObject.rigidbody || col.gameObject.tag == "Player") && !cameraOn)
 		{
 			gun.active = true;
 			ActivateCamera();

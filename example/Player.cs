@@ -102,7 +102,7 @@ public class Player {
 	/// <summary>The arm object under Right Arm, by its place in the list.</summary>
 	public GameObject Arm(PartManagment.ArmParts arm) { return rightArm.GetChild((int)arm).gameObject; }
 
-	/// <summary>Collects the arms up to this one in the order the levels give them (the menu's place is the arm's number), and picks it through the Switch menu.</summary>
+	/// <summary>Collects the arms up to this one in the order the levels give them, and picks it through the Switch menu.</summary>
 	public void Equip(string arm) {
 		for (int i = 1; i <= System.Array.IndexOf(Arms, arm); i++) parts.AddWeapon(Arms[i]);
 		Input.SetButton("Switch", true);

@@ -146,8 +146,12 @@ public class ArmTests {
 		Assert.True(crate.useGravity);
 		Assert.Equal(RigidbodyConstraints.None, crate.constraints);
 
+		// Again at the handle once it lies on the floor, pressed in a frame too short for a physics step.
+		Host.Run(1);
+		player.AimAt(crate.transform.GetChild(0).position);
 		Input.SetButton("Fire1", true);
-		Host.Frame();
+		Host.Frame(0.01f);
+		Host.Frame(0.01f);
 		Assert.Equal(crate, joint.connectedBody);
 		hand.GetComponent<MagnetHand>().enabled = false;
 		Assert.Null(joint.connectedBody);

@@ -84,6 +84,9 @@ public class HeatMachineTests {
 		RotatingPlatform platform = Level.Make("Platform", Vector3.zero).With<RotatingPlatform>();
 		platform.boiler = boiler;
 		platform.xaxisRotationSpeed = 45;
+		RotatingPlatform turner = Level.Make("Turner", Vector3.zero).With<RotatingPlatform>();
+		turner.boiler = boiler;
+		turner.yaxisRotationSpeed = 45;
 		HotColdReciever reciever = boiler.GetComponent<HotColdReciever>();
 		Host.Run(0.5f);
 		Assert.Equal(Quaternion.identity, platform.transform.rotation);
@@ -91,9 +94,11 @@ public class HeatMachineTests {
 		Assert.True(boiler.on);
 		Host.Run(1);
 		Assert.True(platform.transform.eulerAngles.x > 30);
+		Assert.True(turner.transform.eulerAngles.y > 30);
 		Hold(() => reciever.Cool(), 2.1f);
 		Assert.False(boiler.on);
 		Assert.Equal(Quaternion.identity, platform.transform.rotation);
+		Assert.Equal(Quaternion.identity, turner.transform.rotation);
 	}
 
 	[Fact]

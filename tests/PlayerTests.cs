@@ -51,10 +51,21 @@ public class PlayerTests {
 	}
 
 	[Fact]
+	public void WalksOnAMotorThePlayerAlreadyHolds() {
+		Level.Reset();
+		Player player = new Player();
+		player.go.With<PlatformCharacterMotor>();
+		Screen.lockCursor = true;
+		Host.Run(1.5f);
+		Walks(player);
+	}
+
+	[Fact]
 	public void CollectsAndSwitchesArms() {
 		Player player = Player.Ready();
 		for (int i = 0; i < Player.Arms.Length; i++) Assert.Equal(i == 0, player.Arm((PartManagment.ArmParts)i).active);
 
+		player.parts.AddWeapon("2 - Grow");
 		player.parts.AddWeapon("1 - Magnet");
 		player.parts.AddWeapon("1 - Magnet");
 		Assert.Single(Lumos.events, "Got Magnet Arm");
@@ -64,7 +75,7 @@ public class PlayerTests {
 		Assert.True(Time.timeScale < 0.001f);
 		Assert.False(Screen.lockCursor);
 		Assert.True(GUI.Shows("Arms"));
-		Assert.True(GUI.Shows("Broken|Magnet"));
+		Assert.True(GUI.Shows("Broken|Grow|Magnet"));
 		GUI.Click("Magnet");
 		Host.Frame();
 		Input.SetButton("Switch", false);
@@ -94,6 +105,16 @@ public class PlayerTests {
 		Input.SetButton("Jump", true);
 		Host.Run(0.1f);
 		Assert.Equal("Jump", legs.Playing);
+
+		// A switchable part without a jump pose still retracts at once.
+		GameObject arm = Level.Make("Arm", Vector3.zero);
+		Animation clips = arm.Clips(0.5f, "Idle", "Retract");
+		PartAnimation part = arm.With<PartAnimation>();
+		part.idleAnimation = part.runAnimation = part.attackAnimation = clips.clips[0];
+		part.retractAnimation = clips.clips[1];
+		part.switchable = true;
+		Host.Frame();
+		Assert.Equal("Retract", clips.Playing);
 	}
 
 	[Fact]
@@ -108,6 +129,10 @@ public class PlayerTests {
 			Assert.Equal(clip, steps.clip);
 			Assert.Contains(clip, steps.Played);
 		}
+		// Running off the floor's edge, with nothing below the legs.
+		player.go.transform.position = new Vector3(0, 1, 29);
+		Host.Run(0.6f);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]

@@ -65,12 +65,19 @@ public class PuzzleTests {
 		Platform platform = Level.Make("Platform", Vector3.zero).With<Platform>();
 		platform.trigger = button;
 		platform.useYaxisMovement = true;
+		Platform tilted = Level.Make("Tilted", Vector3.zero).With<Platform>();
+		tilted.transform.rotation = Quaternion.Euler(90, 0, 0);
+		tilted.trigger = button;
+		tilted.useRotation = true;
+		tilted.rotation.yaxisRotationSpeed = 30;
 		Host.Run(1);
 		Assert.Equal(0, platform.transform.position.y);
 		Assert.Equal("Ungrabbable", platform.tag);
 		button.Down();
 		Host.Run(3);
 		Assert.Equal(2.5f, platform.transform.position.y, 0.1f);
+		Assert.True(Vector3.Angle(tilted.transform.up, Vector3.forward) < 0.5f);
+		Assert.Equal(90, Vector3.Angle(tilted.transform.right, Vector3.right), 1);
 		button.Up();
 		float y = platform.transform.position.y;
 		Host.Run(1);
@@ -90,6 +97,12 @@ public class PuzzleTests {
 		idle.gear = stopped;
 		GearMovement mover = Level.Make("Mover", Vector3.zero).With<GearMovement>();
 		mover.gear = driver;
+		GearSpinning tilted = Level.Make("Tilted", Vector3.zero).With<GearSpinning>();
+		tilted.transform.rotation = Quaternion.Euler(90, 0, 0);
+		GameObject turned = Level.Make("Turned", Vector3.zero);
+		turned.transform.rotation = Quaternion.Euler(0, 0, 90);
+		GearMovement carried = Level.Make("Carried", Vector3.zero, turned.transform).With<GearMovement>();
+		carried.gear = driver;
 		GameObject colour = Level.Make("Painted", Vector3.zero);
 		colour.With<GearChangeColour>();
 		Level.Make("Tooth", Vector3.zero, colour.transform).With<Renderer>();
@@ -99,6 +112,8 @@ public class PuzzleTests {
 		Assert.Equal(Quaternion.identity, idle.transform.rotation);
 		Host.Run(0.7f);
 		Assert.Equal(0.838f, mover.transform.position.y, 0.02f);
+		Assert.Equal(0.838f, carried.transform.position.y, 0.02f);
+		Assert.True(Vector3.Angle(tilted.transform.up, Vector3.forward) < 0.5f);
 		Assert.Equal(new Color(1.0f, 0.87058824f, 0.0f, 1.0f), colour.transform.GetChild(0).renderer.material.color);
 	}
 

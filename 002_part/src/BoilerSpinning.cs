@@ -17,7 +17,7 @@ public class BoilerSpinning : MonoBehaviour {
 		// Linear from minSpeed at 0 percent to normalSpeed at 100; at 50 percent with 30 and 180
 		// this gives 105 degrees per second.
 		currentSpeed = (minSpeed + (normalSpeed-minSpeed) * (boiler.fullpercentage) /100);
-		transform.RotateAroundLocal(transform.up, (currentSpeed* Time.fixedDeltaTime * Mathf.Deg2Rad));
+		transform.RotateAroundLocal(Vector3.up, (currentSpeed* Time.fixedDeltaTime * Mathf.Deg2Rad));
 	}
 
 }

@@ -21,7 +21,7 @@ public class GearCooling : Gear {
 			// Maps fullpercentage 0..100 onto minSpeed..normalSpeed, so a fully cooled gear still
 			// turns at minSpeed; e.g. 50% with defaults gives 30 + 150*0.5 = 105 deg/s.
 			currentSpeed = minSpeed + (normalSpeed-minSpeed) * hotCold.fullpercentage / 100.0f;
-			transform.RotateAroundLocal(transform.up, currentSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
+			transform.RotateAroundLocal(Vector3.up, currentSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
 		}
 	}
 }

@@ -21,7 +21,7 @@ public class GearHeating : Gear {
 			// Maps fullpercentage 0..100 onto normalSpeed..msxSpeed; e.g. 50% with defaults gives
 			// 0 + 180*0.5 = 90 deg/s.
 			currentSpeed = normalSpeed + (msxSpeed-normalSpeed) * hotCold.fullpercentage / 100.0f;
-			transform.RotateAroundLocal(transform.up, currentSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
+			transform.RotateAroundLocal(Vector3.up, currentSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
 		}
 	}
 }

@@ -20,7 +20,7 @@ public class GearMatching : Gear {
 		// Only turns while both this gear and the driving gear are on; ratio scales speed and
 		// direction flips the spin.
 		if(on && gear.on) {
-			transform.RotateAroundLocal(transform.up, gear.currentSpeed * ratio * direction * Time.fixedDeltaTime * Mathf.Deg2Rad);
+			transform.RotateAroundLocal(Vector3.up, gear.currentSpeed * ratio * direction * Time.fixedDeltaTime * Mathf.Deg2Rad);
 			// Stores the driver's speed, not the ratio-scaled one, so chained gears follow the
 			// driver.
 			currentSpeed = gear.currentSpeed;

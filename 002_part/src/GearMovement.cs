@@ -58,9 +58,9 @@ public class GearMovement : Output {
 				break;
 			}
 			
-			// Offset is along the object's own axis, so rotating the object changes the travel
-			// direction.
-			Vector3 newPos = originalPos + customCurve.Evaluate( time ) * direction;
+			// Offset is along the object's own axis, turned into its parent's space, so rotating the
+			// object changes the travel direction.
+			Vector3 newPos = originalPos + customCurve.Evaluate( time ) * (transform.parent ? transform.parent.InverseTransformDirection(direction) : direction);
 			transform.localPosition = newPos;
 			
 		}

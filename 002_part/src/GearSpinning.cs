@@ -11,7 +11,7 @@ public class GearSpinning : Gear {
 	
 	void FixedUpdate () {
 		if(on) {
-			transform.RotateAroundLocal(transform.up, currentSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
+			transform.RotateAroundLocal(Vector3.up, currentSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
 		}
 	}
 }

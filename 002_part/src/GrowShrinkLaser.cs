@@ -38,7 +38,7 @@ public class GrowShrinkLaser : MonoBehaviour {
             length = hit.distance;
         }
         lRenderer.SetPosition(0, origin);
-        lRenderer.SetPosition(1, length * direction);
+        lRenderer.SetPosition(1, origin + length * direction);
 
         // stretch laser based on its length
         newTextureOffset = renderer.material.mainTextureScale;

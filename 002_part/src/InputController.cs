@@ -96,8 +96,8 @@ public class InputController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Removes the other motor's components first, so calling with the current mode does nothing;
-	/// Destroy is deferred to the end of the frame.
+	/// Removes the other motor's components first, so calling with the current mode only takes up
+	/// the motor already there; Destroy is deferred to the end of the frame.
 	/// </summary>
 	public void usePlatformMotor(bool usePlatform) {
 		
@@ -117,6 +117,7 @@ public class InputController : MonoBehaviour {
 				
 				platform = true;
 			}
+			platMotor = GetComponent<PlatformCharacterMotor>();
 			
 		}
 		if(!usePlatform) {
@@ -133,6 +134,7 @@ public class InputController : MonoBehaviour {
 				rigidbody.collisionDetectionMode = CollisionDetectionMode.Continuous;
 				platform = false;
 			}
+			motor = GetComponent<PhysicsCharacterMotor>();
 		}
 	}
 	

@@ -26,8 +26,9 @@ public class LegSounds : MonoBehaviour {
 			if(animation.IsPlaying("Run")) {
 				RaycastHit hit;
 				Physics.Raycast(transform.position, -transform.up, out hit);
-				// Raycast result is not checked; hit.transform is null when nothing lies below.
-				if(hit.transform.tag == "Stone") {
+				if(!hit.transform) {
+					// Nothing below (over an edge or mid-jump): the clip stays as it was.
+				} else if(hit.transform.tag == "Stone") {
 					audio.clip = stone;
 				} else if (hit.transform.tag == "Ground") {
 					audio.clip = dirt;

@@ -16,6 +16,7 @@ public class MagnetHand : MonoBehaviour {
     private GameObject heldThing;
     private ParticleEmitter particles;
     private Transform particleDir;
+    private bool firePressed;
     public float grabDistance = 2.0f;
     public Vector3 attachpoint = new Vector3(0, 0, 0);
         
@@ -82,6 +83,11 @@ public class MagnetHand : MonoBehaviour {
     }
     void Update() {
 
+        // A press is kept for the next physics step, as a frame may run none.
+        if (Screen.lockCursor && Input.GetButtonDown("Fire1")) {
+            firePressed = true;
+        }
+
         if (!Screen.lockCursor && particleDir.audio.isPlaying) {
             particleDir.audio.Pause();
         }
@@ -93,21 +99,21 @@ public class MagnetHand : MonoBehaviour {
         if (Screen.lockCursor) {
             Debug.DrawRay(raycast.GetPos(), raycast.GetDirection() * grabDistance, Color.blue);
 
-            // GetButtonDown plus the connectedBody check mean a grab happens only on the press and
-            // only when the hand is empty.
-            if (Input.GetButtonDown("Fire1") && !grabJoint.connectedBody) {
+            // The press (or one kept from a frame without a physics step) plus the connectedBody
+            // check mean a grab happens only on the press and only when the hand is empty.
+            if ((Input.GetButtonDown("Fire1") || firePressed) && !grabJoint.connectedBody) {
 
 
                 RaycastHit hit = raycast.GetHitInfo();
 
-                if (hit.collider && hit.distance <= grabDistance && hit.collider.rigidbody) {
+                if (hit.collider && hit.distance <= grabDistance && hit.rigidbody) {
                     
-                    if (hit.collider.tag != "Ungrabbable"){
+                    if (hit.rigidbody.tag != "Ungrabbable"){
 
                         // Refuses to grab the platform the player is currently standing on.
                         if (transform.root.GetComponent<PlatformCharacterMotor>().movingPlatform.activePlatform != hit.transform) {
 
-                            heldThing = hit.collider.gameObject;
+                            heldThing = hit.rigidbody.gameObject;
                             oldLayer = heldThing.layer;
 
                             foreach (Collider col in heldThing.GetComponentsInChildren<Collider>()) {
@@ -139,6 +145,8 @@ public class MagnetHand : MonoBehaviour {
                     }
                 }
             }
+
+            firePressed = false;
 
             // Letting go of Fire1 drops whatever is held.
             if (!Input.GetButton("Fire1")) {

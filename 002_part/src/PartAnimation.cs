@@ -36,7 +36,9 @@ public class PartAnimation : MonoBehaviour {
 		// Speeds are set on the animation states once; run speed is set every frame in Update
 		// instead.
 		_animation[idleAnimation.name].speed = idleAnimationSpeed;
-		_animation[jumpPoseAnimation.name].speed = jumpAnimationSpeed;
+		if(jumpPoseAnimation) {
+			_animation[jumpPoseAnimation.name].speed = jumpAnimationSpeed;
+		}
 		_animation[attackAnimation.name].speed = attackAnimationSpeed;
 		_animation[retractAnimation.name].speed = retractAnimationSpeed;
 		

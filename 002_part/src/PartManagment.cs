@@ -12,8 +12,8 @@ using System.Collections.Generic;
 	
 	private ArmParts 		currentArm;
 	/// <summary>
-	/// Index in this list must match the ArmParts value and the child order under Right Arm,
-	/// because the menu selection is cast straight to ArmParts.
+	/// The menu lists these names in the order they were collected; a pick is turned back into
+	/// ArmParts by its name, which matches the child order under Right Arm.
 	/// </summary>
 	private List<string> 	ArmStrings = new List<string>() {"Broken"};
 	private ArmParts 		newArm;
@@ -184,10 +184,10 @@ using System.Collections.Generic;
 				int tempArm;
 				// Grid is 35 pixels tall per collected arm.
 				tempArm = (int)GUI.SelectionGrid(new Rect((Screen.width/2) - (140/2) + 200,
-					(Screen.height/2) - 35, 140, 35*ArmStrings.Count), (int)newArm, ArmStrings.ToArray(), 1);
+					(Screen.height/2) - 35, 140, 35*ArmStrings.Count), ArmStrings.IndexOf(newArm.ToString()), ArmStrings.ToArray(), 1);
 				if(GUI.changed)
 				{
-					newArm = (ArmParts)tempArm;
+					newArm = (ArmParts)System.Enum.Parse(typeof(ArmParts), ArmStrings[tempArm]);
 				}
 				break;
 			

@@ -102,13 +102,13 @@ public class Platform : Output  {
 			if(useRotation) {	
 				
 				if(rotation.xaxisRotationSpeed != 0) {
-					transform.RotateAroundLocal(transform.right, rotation.xaxisRotationSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
+					transform.RotateAroundLocal(Vector3.right, rotation.xaxisRotationSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
 				}
 				if(rotation.yaxisRotationSpeed != 0) {
-					transform.RotateAroundLocal(transform.up, rotation.yaxisRotationSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
+					transform.RotateAroundLocal(Vector3.up, rotation.yaxisRotationSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
 				}
 				if(rotation.zaxisRotationSpeed != 0) {
-					transform.RotateAroundLocal(transform.forward, rotation.zaxisRotationSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
+					transform.RotateAroundLocal(Vector3.forward, rotation.zaxisRotationSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
 				}
 			}
 		}

@@ -19,20 +19,19 @@ public class RotatingPlatform : MonoBehaviour {
 		// Spins while the boiler is on; speeds are in degrees per second.
 		if(boiler.on) {
 			if(xaxisRotationSpeed != 0) {
-				transform.RotateAroundLocal(transform.right, xaxisRotationSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
+				transform.RotateAroundLocal(Vector3.right, xaxisRotationSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
 			}
 			if(yaxisRotationSpeed != 0) {
-				transform.RotateAroundLocal(transform.up, yaxisRotationSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
+				transform.RotateAroundLocal(Vector3.up, yaxisRotationSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
 			}
 			if(zaxisRotationSpeed != 0) {
-				transform.RotateAroundLocal(transform.forward, zaxisRotationSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
+				transform.RotateAroundLocal(Vector3.forward, zaxisRotationSpeed * Time.fixedDeltaTime * Mathf.Deg2Rad);
 			}
 		}
 		
 		if(!boiler.on) {
-			// Snaps back to the start rotation when off, but only checks the x component of the
-			// quaternion.
-			if(transform.rotation.x != 0) {
+			// Snaps back to the start rotation when off.
+			if(transform.rotation != startRotation) {
 				transform.rotation = startRotation;
 			}
 		}

@@ -43,7 +43,7 @@ public class DoorCold : Output {
             // Curve time advances at the cooled object's fullpercentage. At 50 the door moves at
             // half speed, and at 0 it stops.
             time += (cooledObject.fullpercentage / 100 * Time.fixedDeltaTime);
-            Vector3 position =originalPos + customCurve.Evaluate(time)* (transform.parent ? transform.parent.InverseTransformDirection(transform.up) : transform.up);
+            Vector3 position =originalPos + customCurve.Evaluate(time)* (transform.localRotation * Vector3.up);
             transform.localPosition = position ;
         }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J11, J12 and J13: the grow and shrink, heat and cold, and Grabbity arms.</summary>
+/// <summary>The grow and shrink, heat and cold, and Grabbity arms.</summary>
 public class ArmTests {
 	static GrowShrinkReciever Plant(Vector3 at) {
 		GameObject plant = Level.Box("Plant", at, new Vector3(1.2f, 1.2f, 1.2f));

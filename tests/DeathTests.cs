@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J16: death and respawn.</summary>
+/// <summary>Death and respawn.</summary>
 public class DeathTests {
 	static DeathPlane Plane(float x) {
 		GameObject plane = Level.Box("Death Plane", new Vector3(x, -20, 0), new Vector3(20, 1, 20));

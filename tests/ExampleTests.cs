@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-/// <summary>J0: the example plays its small level to the open door.</summary>
+/// <summary>The start: the example plays its small level to the open door.</summary>
 public class ExampleTests {
 	[Fact]
 	public void ExampleWalksSwitchesToHeatAndOpensTheDoor() {

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J12's rules: HotColdReciever's states, and what follows a boiler, a cooled object or a trigger.</summary>
+/// <summary>The heating and cooling rules: HotColdReciever's states, and what follows a boiler, a cooled object or a trigger.</summary>
 public class HeatMachineTests {
 	static void Hold(Action action, float seconds) {
 		for (int i = 0; i < Math.Round(seconds / 0.02f); i++) { action(); Host.Frame(); }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J2 to J6: the older level scripts converted from UnityScript.</summary>
+/// <summary>The older level scripts converted from UnityScript.</summary>
 public class OldLevelTests {
 	static GameObject Trigger(string name, Vector3 at, Vector3 size) {
 		GameObject go = Level.Box(name, at, size);

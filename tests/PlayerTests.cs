@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J9 and J10: walking, jumping, the camera, and collecting and switching arms.</summary>
+/// <summary>Walking, jumping, the camera, and collecting and switching arms.</summary>
 public class PlayerTests {
 	static void Walks(Player player) {
 		Input.SetAxis("Vertical", 1);

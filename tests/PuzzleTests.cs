@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J14: buttons, doors, lights, platforms and gears.</summary>
+/// <summary>Buttons, doors, lights, platforms and gears.</summary>
 public class PuzzleTests {
 	[Fact]
 	public void CrateOnButtonCapOpensDoorAndTakingItAwayClosesIt() {

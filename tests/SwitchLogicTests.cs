@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J14's trigger and output rules: buttons, doors and MultiTrigger.</summary>
+/// <summary>Trigger and output rules: buttons, doors and MultiTrigger.</summary>
 public class SwitchLogicTests {
 	[Fact]
 	public void ButtonDownOpensDoorAndUpClosesIt() {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J15: the level-2 table and the mounted arms.</summary>
+/// <summary>The level-2 table and the mounted arms.</summary>
 public class TableTests {
 	static GameObject Emitter(string name, float x) {
 		GameObject emitter = Level.Make(name, new Vector3(x, 4, 0));

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J1: the level text.</summary>
+/// <summary>The level text.</summary>
 public class TextHandlerTests {
 	static GUIText Text(int level) {
 		GameObject go = new GameObject("Level Text");

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J7 and J8: the title menu with its options, and the pause screen.</summary>
+/// <summary>The title menu with its options, and the pause screen.</summary>
 public class TitleTests {
 	class Title {
 		public Player player = new Player();

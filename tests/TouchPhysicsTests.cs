@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J17: the falling bridge and the touch physics.</summary>
+/// <summary>The falling bridge and the touch physics.</summary>
 public class TouchPhysicsTests {
 	[Fact]
 	public void BridgeFallsPieceByPieceWhenPlayerEnters() {

@@ -11,13 +11,13 @@ public class ButtonCap : MonoBehaviour {
 	private float xoffset = 0.5f;
 	private float yoffset = 0.1f;
 	private float zoffset = 0.5f;
-	private float temp;
+	private float startHeight;
 	private float distance = 0.25f;
 
 	private void Awake () {
 		button =  transform.parent.GetComponent<Button>();
-		// temp is the cap's starting height and the base for the ray length.
-		temp = transform.position.y;
+		// The cap's starting height is the base for the ray length.
+		startHeight = transform.position.y;
 	}
 	
 	private void OnCollisionStay (Collision collisionInfo) {
@@ -32,7 +32,7 @@ public class ButtonCap : MonoBehaviour {
 		if (collisionStart) {
 			// Ray length grows with how far the cap has sunk below its start height, plus yoffset,
 			// so rays from below reach up past the cap.
-			distance = (temp-transform.position.y+yoffset);
+			distance = (startHeight-transform.position.y+yoffset);
 			
 			// Five rays, centre and four corners, run upward; the button releases only when none
 			// of them hits anything.

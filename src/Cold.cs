@@ -42,11 +42,11 @@ public class Cold : MonoBehaviour {
                 // A miss leaves hit.collider null, so a default hit's distance is never compared.
                 if (hit.collider && hit.distance <= coolDistance) {
                     
-                    HotColdReciever cubit = hit.collider.GetComponent<HotColdReciever>();
+                    HotColdReciever receiver = hit.collider.GetComponent<HotColdReciever>();
 
-                    if (cubit) {
+                    if (receiver) {
 
-                        cubit.Cool();
+                        receiver.Cool();
 
                     }
                     

@@ -37,11 +37,11 @@ public class Grow : MonoBehaviour {
                 // A miss leaves hit.collider null, so the range check only applies to real hits.
                 if (hit.collider && hit.distance <= growDistance) {
                     
-                    GrowShrinkReciever cubit = hit.collider.GetComponent<GrowShrinkReciever>();
+                    GrowShrinkReciever receiver = hit.collider.GetComponent<GrowShrinkReciever>();
 
-                    if (cubit) {
+                    if (receiver) {
 
-                        cubit.Grow();
+                        receiver.Grow();
                     }
                 }
                 

@@ -43,11 +43,11 @@ public class Heat : MonoBehaviour {
 
                 if (hit.collider && hit.distance <= heatDistance) {
 
-                    HotColdReciever cubit = hit.collider.GetComponent<HotColdReciever>();
+                    HotColdReciever receiver = hit.collider.GetComponent<HotColdReciever>();
 
-                    if (cubit){
+                    if (receiver){
 
-                        cubit.Heat();
+                        receiver.Heat();
 
                     }
 

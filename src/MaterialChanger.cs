@@ -9,9 +9,9 @@ public class MaterialChanger : Output {
 		// With no trigger set, takes the trigger of an Output on the parent; assumes a parent
 		// exists.
 		if(!trigger) {
-			Output foo = transform.parent.GetComponent<Output>();
-			if(foo) {
-				trigger = foo.trigger;
+			Output parentOutput = transform.parent.GetComponent<Output>();
+			if(parentOutput) {
+				trigger = parentOutput.trigger;
 			}
 		}
 		// Setup must follow so the borrowed trigger registers this output.

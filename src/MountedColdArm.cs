@@ -39,11 +39,11 @@ public class MountedColdArm : MonoBehaviour {
              
             if (hitInfo.collider) {
 
-                HotColdReciever cubit = hitInfo.collider.GetComponent<HotColdReciever>();
+                HotColdReciever receiver = hitInfo.collider.GetComponent<HotColdReciever>();
 
-                if (cubit) {
+                if (receiver) {
 
-                    cubit.Cool();
+                    receiver.Cool();
 
                 }
             }

@@ -38,11 +38,11 @@ public class MountedHeatArm : MonoBehaviour {
             Physics.Raycast(transform.position, direction, out hitInfo);
             if (hitInfo.collider) {
 
-                HotColdReciever cubit = hitInfo.collider.GetComponent<HotColdReciever>();
+                HotColdReciever receiver = hitInfo.collider.GetComponent<HotColdReciever>();
 
-                if (cubit) {
+                if (receiver) {
 
-                    cubit.Heat();
+                    receiver.Heat();
 
                 }
             }

@@ -10,7 +10,7 @@ public class MultiOutput : Output {
 		multiTrigger = GetComponent<MultiTrigger>();
 		if(!multiTrigger) {
 			Debug.Log("WTF!!! MultiOutput is not meant to be used on its own.");
-			Debug.Log("It is added automaticly by MultiInput.");
+			Debug.Log("It is added automaticly by MultiTrigger.");
 			Destroy(this);
 		}
 	}

@@ -6,7 +6,7 @@ public class MultiTrigger : Trigger {
 	public List<Trigger> triggers = new List<Trigger>();
 	private MultiOutput output;
 	
-	private bool[] foo;
+	private bool[] triggerStates;
 	private bool overall;
 	
 	// Use this for initialization
@@ -26,7 +26,7 @@ public class MultiTrigger : Trigger {
 		
 		// One flag per listed trigger, in list order; all start false so the combined state begins
 		// off.
-		foo = new bool[triggers.Count];
+		triggerStates = new bool[triggers.Count];
 	}
 	
 	/// <summary>
@@ -36,7 +36,7 @@ public class MultiTrigger : Trigger {
 	private void check() {
 		
 		bool t = true;
-		foreach(bool v in foo) {
+		foreach(bool v in triggerStates) {
 			t = t && v;
 		}
 		
@@ -54,7 +54,7 @@ public class MultiTrigger : Trigger {
 		// IndexOf finds the first match, so a trigger listed twice only sets one flag and the
 		// other stays false.
 		if(triggers.Contains(caller)) {
-			foo[triggers.IndexOf(caller)] = true;
+			triggerStates[triggers.IndexOf(caller)] = true;
 		}
 		
 		check();
@@ -62,7 +62,7 @@ public class MultiTrigger : Trigger {
 	
 	public void turnOff(Trigger caller) {
 		if(triggers.Contains(caller)) {
-			foo[triggers.IndexOf(caller)] = false;
+			triggerStates[triggers.IndexOf(caller)] = false;
 		}
 		
 		check();

@@ -49,25 +49,25 @@ using System.Collections.Generic;
 		leftArmTransform = transform.FindChild("Left Arm");
 		rightArmTransform = transform.FindChild("Right Arm");
 		
-		GameObject temp;
+		GameObject part;
 		
-		temp = (GameObject)Instantiate(chest, chestTransform.position, chestTransform.rotation);
-		temp.transform.parent = chestTransform;
+		part = (GameObject)Instantiate(chest, chestTransform.position, chestTransform.rotation);
+		part.transform.parent = chestTransform;
 		
-		temp = (GameObject)Instantiate(head, headTransform.position, headTransform.rotation);
-		temp.transform.parent = headTransform;
+		part = (GameObject)Instantiate(head, headTransform.position, headTransform.rotation);
+		part.transform.parent = headTransform;
 		
-		temp = (GameObject)Instantiate(leg, legsTransform.position, legsTransform.rotation);
-		temp.transform.parent = legsTransform;
+		part = (GameObject)Instantiate(leg, legsTransform.position, legsTransform.rotation);
+		part.transform.parent = legsTransform;
 		
-		temp = (GameObject)Instantiate(leftArm, leftArmTransform.position, leftArmTransform.rotation);
-		temp.transform.parent = leftArmTransform;
+		part = (GameObject)Instantiate(leftArm, leftArmTransform.position, leftArmTransform.rotation);
+		part.transform.parent = leftArmTransform;
 		
 		// Arms are instantiated in list order, which fixes each arm's child index under Right Arm.
 		foreach(GameObject go in rightArms) 
 		{
-			temp = (GameObject)Instantiate(go, rightArmTransform.position, rightArmTransform.rotation);
-			temp.transform.parent = rightArmTransform;
+			part = (GameObject)Instantiate(go, rightArmTransform.position, rightArmTransform.rotation);
+			part.transform.parent = rightArmTransform;
 		}
 		
 		GameObject obj = GameObject.Find("GUI");
@@ -88,11 +88,11 @@ using System.Collections.Generic;
 			rightArmTransform.GetChild(i).gameObject.SetActiveRecursively(false);
 		}
 		
-		Transform temp = rightArmTransform.GetChild((int)currentArm);
-		temp.gameObject.SetActiveRecursively(true);
-		PartAnimation tempAnimation = temp.GetComponent<PartAnimation>();
+		Transform arm = rightArmTransform.GetChild((int)currentArm);
+		arm.gameObject.SetActiveRecursively(true);
+		PartAnimation armAnimation = arm.GetComponent<PartAnimation>();
 		
-		StartCoroutine(tempAnimation.Equip());
+		StartCoroutine(armAnimation.Equip());
 	}
 		
 	void OnLevelWasLoaded(int level) 

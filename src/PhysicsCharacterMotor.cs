@@ -67,10 +67,10 @@ public class PhysicsCharacterMotor : CharacterMotor {
 		
 		// Adding origin keeps the target near the current up when no ray hits.
 		target = (origin + target).normalized;
-		Vector3 rotname = (origin + target*speed).normalized;
-		float angle = Vector3.Angle(origin,rotname);
+		Vector3 newUp = (origin + target*speed).normalized;
+		float angle = Vector3.Angle(origin,newUp);
 		if(angle > .01) {
-			Vector3 cross = Vector3.Cross(origin,rotname).normalized;
+			Vector3 cross = Vector3.Cross(origin,newUp).normalized;
 			Quaternion rotater = Quaternion.AngleAxis(angle,cross);
 			transform.rotation = rotater * transform.rotation;
 		}

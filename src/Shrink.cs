@@ -38,11 +38,11 @@ public class Shrink : MonoBehaviour {
                 // A miss leaves hit.collider null, so the range check only applies to real hits.
                 if (hit.collider && hit.distance <= shrinkDistance) {
                     
-                    GrowShrinkReciever cubit = hit.collider.GetComponent<GrowShrinkReciever>();
+                    GrowShrinkReciever receiver = hit.collider.GetComponent<GrowShrinkReciever>();
 
-                    if (cubit) {
+                    if (receiver) {
 
-                        cubit.Shrink();
+                        receiver.Shrink();
                     }
                    
                 }

@@ -12,7 +12,7 @@ public class AddMeshCollider : MonoBehaviour
 		{
 			// The vine only becomes solid 3 seconds after the player touches the trigger.
 			yield return new WaitForSeconds(3f);
-			if (!(bool)vine.GetComponent(typeof(MeshCollider)))
+			if (!vine.GetComponent(typeof(MeshCollider)))
 			{
 				vine.AddComponent(typeof(MeshCollider));
 			}

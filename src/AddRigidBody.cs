@@ -21,7 +21,7 @@ public class AddRigidBody : MonoBehaviour
 			Destroy(gameObject);
 			print("killed parent");
 		}
-		if (!(bool)rigidbody)
+		if (!rigidbody)
 		{
 			print("added body");
 			// A random delay of 0.05 to 0.7 seconds makes the pieces fall one after another rather
@@ -37,7 +37,7 @@ public class AddRigidBody : MonoBehaviour
 	
 	public virtual void FixedUpdate()
 	{
-		if ((bool)rigidbody)
+		if (rigidbody)
 		{
 			randomRange = Random.Range(0.5f, 3f);
 			rigidbody.AddTorque(randomRange, randomRange, randomRange);

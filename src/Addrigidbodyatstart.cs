@@ -35,7 +35,7 @@ public class Addrigidbodyatstart : MonoBehaviour
 	
 	public virtual void FixedUpdate()
 	{
-		if ((bool)rigidbody)
+		if (rigidbody)
 		{
 			// The same truncation gives whole-number torque of 0, 1 or 2.
 			randomRange = (int)Random.Range(0.5f, 3f);

@@ -18,7 +18,7 @@ public class Button2Script : MonoBehaviour
 	/// </summary>
 	public virtual void OnTriggerEnter(Collider col)
 	{
-		if ((bool)col.gameObject.rigidbody || col.gameObject.tag == "trigger")
+		if (col.gameObject.rigidbody || col.gameObject.tag == "trigger")
 		{
 			if (!buttonPressed)
 			{
@@ -35,7 +35,7 @@ public class Button2Script : MonoBehaviour
 	/// </summary>
 	public virtual void OnTriggerExit(Collider col)
 	{
-		if ((bool)col.gameObject.rigidbody || col.gameObject.tag == "trigger")
+		if (col.gameObject.rigidbody || col.gameObject.tag == "trigger")
 		{
 			if (buttonPressed)
 			{

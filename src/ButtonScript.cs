@@ -28,24 +28,24 @@ public class ButtonScript : MonoBehaviour
 		currentGunTarget = gunPositions[position];
 		if (position == 0)
 		{
-			table.transform.position = Vector3.MoveTowards(table.transform.position, (Vector3)currentTarget.position, Time.deltaTime * speed);
-			gun.transform.position = Vector3.MoveTowards(gun.transform.position, (Vector3)currentGunTarget.position, Time.deltaTime * speed);
+			table.transform.position = Vector3.MoveTowards(table.transform.position, currentTarget.position, Time.deltaTime * speed);
+			gun.transform.position = Vector3.MoveTowards(gun.transform.position, currentGunTarget.position, Time.deltaTime * speed);
 		}
 		if (position == 1)
 		{
-			table.transform.position = Vector3.MoveTowards(table.transform.position, (Vector3)currentTarget.position, Time.deltaTime * speed);
-			gun.transform.position = Vector3.MoveTowards(gun.transform.position, (Vector3)currentGunTarget.position, Time.deltaTime * speed);
+			table.transform.position = Vector3.MoveTowards(table.transform.position, currentTarget.position, Time.deltaTime * speed);
+			gun.transform.position = Vector3.MoveTowards(gun.transform.position, currentGunTarget.position, Time.deltaTime * speed);
 		}
 		if (position == 2)
 		{
-			table.transform.position = Vector3.MoveTowards(table.transform.position, (Vector3)currentTarget.position, Time.deltaTime * speed);
-			gun.transform.position = Vector3.MoveTowards(gun.transform.position, (Vector3)currentGunTarget.position, Time.deltaTime * speed);
+			table.transform.position = Vector3.MoveTowards(table.transform.position, currentTarget.position, Time.deltaTime * speed);
+			gun.transform.position = Vector3.MoveTowards(gun.transform.position, currentGunTarget.position, Time.deltaTime * speed);
 		}
 	}
 	
 	public virtual void OnTriggerEnter(Collider col)
 	{
-		if ((bool)col.gameObject.rigidbody || col.gameObject.tag == "trigger" || col.gameObject.tag == "Player")
+		if (col.gameObject.rigidbody || col.gameObject.tag == "trigger" || col.gameObject.tag == "Player")
 		{
 			if (!buttonPressed)
 			{
@@ -65,7 +65,7 @@ public class ButtonScript : MonoBehaviour
 	{
 		// The player may press the button but cannot release it, since exit ignores the Player
 		// tag.
-		if ((bool)col.gameObject.rigidbody || col.gameObject.tag == "trigger")
+		if (col.gameObject.rigidbody || col.gameObject.tag == "trigger")
 		{
 			if (buttonPressed && col.gameObject.name == "stone")
 			{

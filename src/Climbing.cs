@@ -76,32 +76,28 @@ public class Climbing : MonoBehaviour
 		if (Input.GetAxis("Vertical") != 0 && Input.GetKey("w") && canClimb)
 		{
 			// 2.5 units per second; at 60 frames a second that is about 0.042 units a frame.
-			float newY = transform.position.y + 2.5f * Time.deltaTime;
 			Vector3 newPosition = transform.position;
-			newPosition.y = newY;
+			newPosition.y += 2.5f * Time.deltaTime;
 			transform.position = newPosition;
 		}
 		if (Input.GetAxis("Vertical") != 0 && Input.GetKey("s") && canClimb)
 		{
-			float newY = transform.position.y - 2.5f * Time.deltaTime;
 			Vector3 newPosition = transform.position;
-			newPosition.y = newY;
+			newPosition.y -= 2.5f * Time.deltaTime;
 			transform.position = newPosition;
 		}
 		if (Input.GetAxis("Horizontal") != 0 && Input.GetKey("a") && canClimb)
 		{
 			// The A key raises x and D lowers it, so sideways movement is along world x, not the
 			// camera's view.
-			float newX = transform.position.x + 2.5f * Time.deltaTime;
 			Vector3 newPosition = transform.position;
-			newPosition.x = newX;
+			newPosition.x += 2.5f * Time.deltaTime;
 			transform.position = newPosition;
 		}
 		if (Input.GetAxis("Horizontal") != 0 && Input.GetKey("d") && canClimb)
 		{
-			float newX = transform.position.x - 2.5f * Time.deltaTime;
 			Vector3 newPosition = transform.position;
-			newPosition.x = newX;
+			newPosition.x -= 2.5f * Time.deltaTime;
 			transform.position = newPosition;
 		}
 		// Jumping off pushes the player 3 units along world z after Reset has handed control back.
@@ -110,9 +106,8 @@ public class Climbing : MonoBehaviour
 			reset = true;
 			inTrigger = false;
 			Reset();
-			float newZ = transform.position.z + 3;
 			Vector3 newPosition = transform.position;
-			newPosition.z = newZ;
+			newPosition.z += 3;
 			transform.position = newPosition;
 		}
 	}

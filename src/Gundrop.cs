@@ -22,7 +22,7 @@ public class Gundrop : MonoBehaviour
 	public virtual IEnumerator OnTriggerEnter(Collider col)
 	{
 		// cameraOn stays set after the first run, so the drop runs only once.
-		if (((bool)col.gameObject.rigidbody || col.gameObject.tag == "Player") && !cameraOn)
+		if ((col.gameObject.rigidbody || col.gameObject.tag == "Player") && !cameraOn)
 		{
 			gun.active = true;
 			ActivateCamera();

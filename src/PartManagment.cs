@@ -183,7 +183,7 @@ using System.Collections.Generic;
 			case switchingParts.Arm:
 				int tempArm;
 				// Grid is 35 pixels tall per collected arm.
-				tempArm = (int)GUI.SelectionGrid(new Rect((Screen.width/2) - (140/2) + 200,
+				tempArm = GUI.SelectionGrid(new Rect((Screen.width/2) - (140/2) + 200,
 					(Screen.height/2) - 35, 140, 35*ArmStrings.Count), ArmStrings.IndexOf(newArm.ToString()), ArmStrings.ToArray(), 1);
 				if(GUI.changed)
 				{

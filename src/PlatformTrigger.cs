@@ -29,20 +29,20 @@ public class PlatformTrigger : MonoBehaviour
 	
 	public virtual void OnTriggerEnter(Collider col)
 	{
-		if ((bool)col.gameObject.rigidbody || col.gameObject.tag == "trigger")
+		if (col.gameObject.rigidbody || col.gameObject.tag == "trigger")
 		{
 			print("entered");
 			// A gate that starts down rises by yPos while pressed; one that starts up lowers by
 			// yPos; exit undoes the same change.
 			if (!gateStartedUp)
 			{
-				gateUpPosition += new Vector3(0, (float)yPos, 0);
+				gateUpPosition += new Vector3(0, yPos, 0);
 				gateUp = true;
 				BroadcastMessage("ChangeColor", true);
 			}
 			if (gateStartedUp)
 			{
-				gateUpPosition -= new Vector3(0, (float)yPos, 0);
+				gateUpPosition -= new Vector3(0, yPos, 0);
 				gateUp = false;
 				BroadcastMessage("ChangeColor", true);
 			}
@@ -51,18 +51,18 @@ public class PlatformTrigger : MonoBehaviour
 	
 	public virtual void OnTriggerExit(Collider col)
 	{
-		if ((bool)col.gameObject.rigidbody || col.gameObject.tag == "trigger")
+		if (col.gameObject.rigidbody || col.gameObject.tag == "trigger")
 		{
 			print("exited");
 			if (!gateStartedUp)
 			{
-				gateUpPosition -= new Vector3(0, (float)yPos, 0);
+				gateUpPosition -= new Vector3(0, yPos, 0);
 				gateUp = false;
 				BroadcastMessage("ChangeColor", false);
 			}
 			if (gateStartedUp)
 			{
-				gateUpPosition += new Vector3(0, (float)yPos, 0);
+				gateUpPosition += new Vector3(0, yPos, 0);
 				gateUp = true;
 				BroadcastMessage("ChangeColor", false);
 			}
@@ -73,12 +73,12 @@ public class PlatformTrigger : MonoBehaviour
 	{
 		if (gateUp)
 		{
-			gate.transform.position = Vector3.MoveTowards(gate.transform.position, (Vector3)gateUpPosition, Time.deltaTime * speed);
+			gate.transform.position = Vector3.MoveTowards(gate.transform.position, gateUpPosition, Time.deltaTime * speed);
 		}
 		// A lowering gate keeps moving only until it reaches its target, then stops.
 		if (!gateUp && !(gate.transform.position == gateUpPosition))
 		{
-			gate.transform.position = Vector3.MoveTowards(gate.transform.position, (Vector3)gateUpPosition, Time.deltaTime * speed);
+			gate.transform.position = Vector3.MoveTowards(gate.transform.position, gateUpPosition, Time.deltaTime * speed);
 		}
 	}
 	

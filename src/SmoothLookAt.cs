@@ -22,7 +22,7 @@ public class SmoothLookAt : MonoBehaviour
 				Quaternion rotation = Quaternion.LookRotation(target.position - transform.position);
 				// With damping 6 and 60 frames a second, each frame closes about a tenth of the
 				// angle left.
-				transform.rotation = Quaternion.Slerp(transform.rotation, (Quaternion)rotation, Time.deltaTime * damping);
+				transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime * damping);
 			}
 			else
 			{
@@ -38,7 +38,7 @@ public class SmoothLookAt : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		if ((bool)rigidbody)
+		if (rigidbody)
 		{
 			rigidbody.freezeRotation = true;
 		}

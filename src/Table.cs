@@ -179,8 +179,7 @@ public class Table : Output {
             grow.animation.Play();
             shrink.animation.Play();
 
-            Animation animation = GameObject.Find("Main Camera").animation;
-            animation.animation.Play("Level 2 Arm Drop");
+            GameObject.Find("Main Camera").animation.Play("Level 2 Arm Drop");
 
         }
         if (caller == trigger || caller == trigger2) {

@@ -31,7 +31,7 @@ public class TableScirpt : MonoBehaviour
 	public virtual void Update()
 	{
 		// Works only while the cursor is locked, and only on hits within 200 units.
-		if (Screen.lockCursor && Physics.Raycast(transform.position, directionToShoot, out hit, (float)(200)))
+		if (Screen.lockCursor && Physics.Raycast(transform.position, directionToShoot, out hit, 200f))
 		{
 			Debug.DrawLine(transform.position, hit.point, Color.red);
 			if (hit.transform.gameObject.tag == "organic")
@@ -66,7 +66,7 @@ public class TableScirpt : MonoBehaviour
 					// Each finished cycle turns the table a further 90 degrees about y, so it aims
 					// at the next plant.
 					rotationAmount = rotationAmount + 90;
-					targetRotation = Quaternion.Euler(new Vector3(0, (float)(rotationAmount), 0));
+					targetRotation = Quaternion.Euler(new Vector3(0, rotationAmount, 0));
 				}
 				if (!(Time.time - 24 <= countTimer) && growShrinkOrWait == "wait2")
 				{
@@ -101,7 +101,7 @@ public class TableScirpt : MonoBehaviour
 			print("rotating");
 			// Slerp by deltaTime each step eases the table toward the target and slows as it
 			// closes in.
-			table.transform.rotation = Quaternion.Slerp(table.transform.rotation, (Quaternion)targetRotation, Time.deltaTime / 1);
+			table.transform.rotation = Quaternion.Slerp(table.transform.rotation, (Quaternion)targetRotation, Time.deltaTime);
 		}
 	}
 }
